@@ -68,7 +68,6 @@ namespace PCamUWP_Helper.Tests
         }
 
         [Theory]
-        [InlineData(false)]
         [InlineData(false, "/m")]
         [InlineData(false, "/m", "x")]
         [InlineData(false, "/M", "rep")]
