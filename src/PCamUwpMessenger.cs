@@ -88,9 +88,9 @@ namespace PCamUWP_Helper
         public async Task<bool> SendMessageAsync(ValueSet message)
         {
             var response = await _appServiceConnection.SendMessageAsync(message);
-            // If the response carries no StatusCode entry, this indexer throws rather than
-            // yielding null; only a present non-string value becomes null here.
-            var statusCode = response.Message["StatusCode"] as string;
+            // A failed send may bring no message, and a reply may lack the StatusCode entry; both
+            // leave the status code null, as does a present non-string value.
+            var statusCode = response.Message != null && response.Message.TryGetValue("StatusCode", out var value) ? value as string : null;
 
             // ステータスコード取得前に処理に失敗している場合（AppServiceConnection.SendMessageAsyncでタイムアウトなど）、ステータスコードが取得できていません。
             // 通信ステータスと、ステータスコードの値で、正常に動作しているかを返します。
